@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace SpaceHostCostToCost
+{
+    public delegate void HandleEffectTermination(Effect effect);
+}

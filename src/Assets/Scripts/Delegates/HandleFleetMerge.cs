@@ -1,0 +1,6 @@
+using System.Collections;
+
+namespace SpaceHostCostToCost
+{
+    public delegate void HandleFleetMerge(ArrayList fleetIndeces);
+}

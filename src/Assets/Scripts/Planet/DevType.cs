@@ -1,0 +1,7 @@
+public enum DevType
+{
+    POPULATION,
+    SHIP_MAT,
+    BUILD_MAT,
+    DEFENSE
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SpaceHostCostToCost {
+	public class FlagShip : Ship
+	{
+		public PlanetResources bonus;
+		public float health;
+	}
+}

@@ -1,0 +1,10 @@
+namespace SpaceHostCostToCost
+{
+    public enum AIType
+    {
+        DEFENSIVE,
+        AGGRESIVE,
+        EXPANSIVE
+    }
+   
+}

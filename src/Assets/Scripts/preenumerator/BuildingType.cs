@@ -1,0 +1,6 @@
+public enum BuildingType
+{
+    FACTORY,
+    STORAGE,
+    ROOT
+}
