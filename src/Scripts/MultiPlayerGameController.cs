@@ -13,6 +13,7 @@ using Color = UnityEngine.Color;
 using Resources = UnityEngine.Resources;
 using Application = UnityEngine.Application;
 using RPCMode = UnityEngine.RPCMode;
+using RPC = UnityEngine.RPC;
 using NetworkStateSynchronization = UnityEngine.NetworkStateSynchronization;
 
 

@@ -32,7 +32,7 @@ namespace SpaceHostCostToCost {
 		public AIClient(float[,] adj_mat_in, Planet[] planet_map_in, AIType ai_strat){
 			adj_mat = adj_mat_in;
 			planet_map = planet_map_in;
-			if(ai_strat == AIType.INCREMENTALIST){
+			if(ai_strat == AIType.DEFENSIVE){
 				ai_strategy = 0;
 			} else if(ai_strat == AIType.AGGRESIVE){
 				ai_strategy = 1;
