@@ -100,6 +100,7 @@ namespace SpaceHostCostToCost.Example
 				EngineHost.TypeText(at < line.Length ? line.Substring(at).Replace("\\b", "\b") : "");
 				return true;
 			case "screen":
+				Console.WriteLine("scene \"" + EngineHost.currentScene + "\"");
 				EngineHost.PrintScreen();
 				return true;
 			case "sleep":
