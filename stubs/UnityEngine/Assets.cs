@@ -97,9 +97,11 @@ namespace UnityEngine
 			}
 		}
 
+		// Nothing is heard: the console says which clip plays.
 		public void Play()
 		{
 			playing = true;
+			Debug.Log("AudioSource \"" + clip.name + "\" plays");
 		}
 	}
 

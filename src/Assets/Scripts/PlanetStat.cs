@@ -58,7 +58,7 @@ namespace SpaceHostCostToCost{
 			if(Input.GetKeyDown(KeyCode.V))//to show/hide the planet data
 			{
 				counter=counter+1;
-				if(counter%2==0)
+				if(counter%3==0)//OnGUI runs three times in the frame V goes down (as Tutorial counts)
 				{
 					if(turnOn)
 					{

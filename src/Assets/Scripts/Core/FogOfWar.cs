@@ -23,6 +23,10 @@ namespace SpaceHostCostToCost {
 			FleetFactory.getInstance().FleetBuiltEvent += RegisterFleetObservation;
 			shipPlanetRouter = ShipPlanetRouter.getInstance();
 		}
+
+		void OnDestroy () {
+			FleetFactory.getInstance().FleetBuiltEvent -= RegisterFleetObservation;
+		}
 		
 		// Update is called once per frame
 		void Update () {
@@ -236,6 +240,7 @@ namespace SpaceHostCostToCost {
 					ColorAnimatorUtil.DescendingSetNextColorMask(planet.gameObject, Fog.SEMI_FOG);
                     break;
 
+                case PlanetState.UNDISCOVERED:
                 case PlanetState.DISCOVERED:
                     if (newOwnerFaction.playerIndex.Equals(playerFaction.playerIndex)) {
                         LayerUtil.ChangeLayerOfHierarchy(11, planet.gameObject, 2);
