@@ -166,6 +166,8 @@ namespace SpaceHostCostToCost
 				cam1.gameObject.AddComponent<CameraController>();
 				
 			}
+			if(Network.isClient)
+				Camera.main.GetComponent<MapControl>().intitialize();
 				
 		}
 		

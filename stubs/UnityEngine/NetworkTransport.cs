@@ -178,7 +178,12 @@ namespace UnityEngine
 		// The host passes a call on to the clients it is meant for (never back to its sender) and keeps the buffered ones.
 		static void Relay(Message m)
 		{
-			foreach (Connection c in peers.ToArray())
+			Connection[] clients;
+			lock (incoming)
+			{
+				clients = peers.ToArray();
+			}
+			foreach (Connection c in clients)
 			{
 				if (c != m.from && c.player >= 1 && (m.player >= 0 ? c.player == m.player : m.mode != RPCMode.Server))
 				{
@@ -191,9 +196,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Called by the frame loop: the transport delivers what the other peers sent (through Dispatch).
+		// Called by the frame loop: what this frame sent goes out together, then the transport delivers what the
+		// other peers sent (through Dispatch).
 		internal static void ProcessMessages()
 		{
+			SendAll();
 			while (isMessageQueueRunning)
 			{
 				Message m;
@@ -201,7 +208,7 @@ namespace UnityEngine
 				{
 					if (incoming.Count == 0)
 					{
-						return;
+						break;
 					}
 					m = incoming.Dequeue();
 					if (!peers.Contains(m.from))
@@ -210,6 +217,29 @@ namespace UnityEngine
 					}
 				}
 				Receive(m);
+			}
+			SendAll();
+		}
+
+		static void SendAll()
+		{
+			Connection[] all;
+			lock (incoming)
+			{
+				all = peers.ToArray();
+			}
+			foreach (Connection c in all)
+			{
+				try
+				{
+					c.writer.Flush();
+				}
+				catch (IOException)
+				{
+				}
+				catch (ObjectDisposedException)
+				{
+				}
 			}
 		}
 
@@ -333,7 +363,6 @@ namespace UnityEngine
 						throw new ArgumentException("RPC argument of type " + (a == null ? "null" : a.GetType().Name) + " cannot be sent");
 					}
 				}
-				w.Flush();
 			}
 			catch (IOException)
 			{
