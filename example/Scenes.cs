@@ -64,12 +64,14 @@ namespace SpaceHostCostToCost.Example
 
 		static void Space1()
 		{
+			PathArt();
 			new GameObject("GameController").AddComponent<SinglePlayerGameController>();
 			GameCamera(true);
 		}
 
 		static void MultiplayerGame()
 		{
+			PathArt();
 			GameObject controller = new GameObject("GameController");
 			controller.AddComponent<NetworkView>();
 			controller.AddComponent<MultiPlayerGameController>();
@@ -93,6 +95,17 @@ namespace SpaceHostCostToCost.Example
 			GameObject menu = new GameObject("Menu");
 			Text(menu, "Main Menu", new Vector3(0.5f, 0.4f, 0), 40);
 			menu.AddComponent<guiText>().sceneName = "Splash Screen";
+		}
+
+		// The route prefab "Models/Path" carries the LineRenderer that Route draws each route with.
+		static void PathArt()
+		{
+			GameObject path = (GameObject)Resources.Load("Models/Path");
+			if (path.GetComponent<LineRenderer>() == null)
+			{
+				Object.Destroy(path.renderer);
+				path.AddComponent<LineRenderer>();
+			}
 		}
 
 		static GameObject MainCamera()
