@@ -10,7 +10,8 @@ namespace SpaceHostCostToCost.Tests
 	{
 		static bool registered;
 
-		// Loads a scene of the example from a clean engine, with the random numbers fixed by seed.
+		// Loads a scene of the example as the game does (Application.LoadLevel, taking effect at the end of a frame),
+		// from a clean engine, with the random numbers fixed by seed.
 		public static void Load(string scene, int seed = 1)
 		{
 			if (!registered)
@@ -27,7 +28,8 @@ namespace SpaceHostCostToCost.Tests
 			settings.aiTypes = new AIType[8];
 			settings.factionTypes = new FactionType[8];
 			Random.seed = seed;
-			EngineHost.LoadScene(scene);
+			Application.LoadLevel(scene);
+			EngineHost.Frame();
 		}
 
 		// Presses a mouse button at (x, y) for one frame and lets it go the next, as the example's click does.
