@@ -5,10 +5,6 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static int loadedLevel { get; internal set; }
-
-		public static string loadedLevelName { get; internal set; }
-
 		// Takes effect at the end of the frame, as in Unity.
 		public static void LoadLevel(string name)
 		{
@@ -46,12 +42,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static float time { get; internal set; }
-
 		internal static void Reset()
 		{
 			scale = 1f;
-			time = 0f;
 		}
 	}
 

@@ -70,14 +70,6 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		public Font()
-		{
-		}
-
-		public Font(string name)
-		{
-			this.name = name;
-		}
 	}
 
 	public class AudioClip : Object
@@ -87,20 +79,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		bool playing;
 
-		public bool isPlaying
-		{
-			get
-			{
-				return playing;
-			}
-		}
+		public bool isPlaying { get; private set; }
 
 		// Nothing is heard: the console says which clip plays.
 		public void Play()
 		{
-			playing = true;
+			isPlaying = true;
 			Debug.Log("AudioSource \"" + clip.name + "\" plays");
 		}
 	}

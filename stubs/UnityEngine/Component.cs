@@ -53,14 +53,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Rigidbody rigidbody
-		{
-			get
-			{
-				return GetComponent<Rigidbody>();
-			}
-		}
-
 		public GUIText guiText
 		{
 			get
@@ -88,16 +80,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return (object)go == null ? null : go.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return (object)go == null ? null : go.GetComponent(type);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return (object)go == null ? null : go.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>() where T : Component

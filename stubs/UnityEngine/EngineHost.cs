@@ -64,8 +64,6 @@ namespace UnityEngine
 			}
 			Compact();
 			currentScene = name;
-			Application.loadedLevel = level;
-			Application.loadedLevelName = name;
 			loadingScene = name;
 			sceneViewCount = 0;
 			try
@@ -83,7 +81,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Compact();
-			Time.time += Time.deltaTime;
 			for (int i = 0; i < components.Count; i++)
 			{
 				Component c = components[i];
@@ -197,8 +194,6 @@ namespace UnityEngine
 			pendingLevel = null;
 			currentScene = null;
 			loadingScene = null;
-			Application.loadedLevel = 0;
-			Application.loadedLevelName = null;
 		}
 
 		public static void SendMessageToAll(string method, params object[] args)

@@ -106,14 +106,14 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public struct KeyEvent
+		internal struct KeyEvent
 		{
 			public KeyCode key;
 			public bool down;
 		}
 
 		// The key and mouse-button transitions of the current frame, in order.
-		public static List<KeyEvent> frameEvents = new List<KeyEvent>();
+		internal static List<KeyEvent> frameEvents = new List<KeyEvent>();
 
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> wentDown = new HashSet<KeyCode>();
@@ -168,11 +168,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button)
 		{
 			return GetKeyDown(KeyCode.Mouse0 + button);
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return GetKeyUp(KeyCode.Mouse0 + button);
 		}
 
 		// No axes are set up: every axis rests at 0.

@@ -172,11 +172,6 @@ namespace UnityEngine
 
 		public static void Disconnect()
 		{
-			Disconnect(200);
-		}
-
-		public static void Disconnect(int timeout)
-		{
 			CloseAll();
 			isServer = false;
 			isClient = false;

@@ -37,11 +37,6 @@ namespace UnityEngine
 			Network.Send(this, name, mode, -1, args);
 		}
 
-		public void RPC(string name, NetworkPlayer target, params object[] args)
-		{
-			Network.Send(this, name, RPCMode.Others, target.index, args);
-		}
-
 		public static NetworkView Find(NetworkViewID viewID)
 		{
 			NetworkView view;

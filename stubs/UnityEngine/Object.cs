@@ -45,11 +45,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return (object)o != null && !o.destroyed;
-		}
-
 		public override bool Equals(object other)
 		{
 			return base.Equals(other);

@@ -105,38 +105,12 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		internal Collider hitCollider;
-		internal Vector3 hitPoint;
-		internal float hitDistance;
 
 		public Collider collider
 		{
 			get
 			{
 				return hitCollider;
-			}
-		}
-
-		public Vector3 point
-		{
-			get
-			{
-				return hitPoint;
-			}
-		}
-
-		public float distance
-		{
-			get
-			{
-				return hitDistance;
-			}
-		}
-
-		public Transform transform
-		{
-			get
-			{
-				return (object)hitCollider == null ? null : hitCollider.transform;
 			}
 		}
 	}
@@ -186,8 +160,6 @@ namespace UnityEngine
 						best = t;
 						hit = true;
 						hitInfo.hitCollider = s.collider;
-						hitInfo.hitDistance = t;
-						hitInfo.hitPoint = origin + dir * t;
 					}
 				}
 			}

@@ -43,46 +43,6 @@ namespace UnityEngine
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
-		// Angles in degrees, each in [0, 360), that Euler turns back into this rotation.
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m00 = 1f - 2f * (y * y + z * z);
-				float m02 = 2f * (x * z + y * w);
-				float m10 = 2f * (x * y + z * w);
-				float m11 = 1f - 2f * (x * x + z * z);
-				float m12 = 2f * (y * z - x * w);
-				float m20 = 2f * (x * z - y * w);
-				float m22 = 1f - 2f * (x * x + y * y);
-				float cosX = Mathf.Sqrt(m10 * m10 + m11 * m11);
-				float ex = Mathf.Atan2(-m12, cosX);
-				float ey;
-				float ez;
-				if (cosX > 1e-4f)
-				{
-					ey = Mathf.Atan2(m02, m22);
-					ez = Mathf.Atan2(m10, m11);
-				}
-				else
-				{
-					ey = Mathf.Atan2(-m20, m00);
-					ez = 0f;
-				}
-				return new Vector3(WrapDegrees(ex * Mathf.Rad2Deg), WrapDegrees(ey * Mathf.Rad2Deg), WrapDegrees(ez * Mathf.Rad2Deg));
-			}
-		}
-
-		private static float WrapDegrees(float angle)
-		{
-			angle %= 360f;
-			if (angle < 0f)
-			{
-				angle += 360f;
-			}
-			return angle >= 360f ? 0f : angle + 0f;
-		}
-
 		// Forward (z) along forward, up (y) as near upwards as it can be; a zero forward gives identity.
 		public static Quaternion LookRotation(Vector3 forward)
 		{

@@ -3,18 +3,12 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		private static int currentSeed = System.Environment.TickCount;
-		private static System.Random generator = new System.Random(currentSeed);
+		private static System.Random generator = new System.Random();
 
 		public static int seed
 		{
-			get
-			{
-				return currentSeed;
-			}
 			set
 			{
-				currentSeed = value;
 				generator = new System.Random(value);
 			}
 		}

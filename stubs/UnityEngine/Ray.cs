@@ -54,35 +54,11 @@ namespace UnityEngine
 			planeDistance = -Vector3.Dot(planeNormal, inPoint);
 		}
 
-		public Vector3 normal
-		{
-			get
-			{
-				return planeNormal;
-			}
-			set
-			{
-				planeNormal = value;
-			}
-		}
-
-		public float distance
-		{
-			get
-			{
-				return planeDistance;
-			}
-			set
-			{
-				planeDistance = value;
-			}
-		}
-
 		// enter: distance along the ray to the plane (0 when parallel, negative when behind); true only ahead of the origin.
 		public bool Raycast(Ray ray, out float enter)
 		{
 			float along = Vector3.Dot(ray.direction, planeNormal);
-			if (Mathf.Approximately(along, 0f))
+			if (System.Math.Abs(along) < 1e-6f)
 			{
 				enter = 0f;
 				return false;

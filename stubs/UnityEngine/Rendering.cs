@@ -5,21 +5,8 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		bool enabledValue = true;
 		Material sharedValue;
 		bool ownsMaterial;
-
-		public bool enabled
-		{
-			get
-			{
-				return enabledValue;
-			}
-			set
-			{
-				enabledValue = value;
-			}
-		}
 
 		public Material sharedMaterial
 		{
@@ -68,42 +55,9 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
-		Color startColorValue = Color.white;
-		Color endColorValue = Color.white;
-		float startWidthValue = 1f;
-		float endWidthValue = 1f;
 
-		public Color startColor
-		{
-			get
-			{
-				return startColorValue;
-			}
-		}
-
-		public Color endColor
-		{
-			get
-			{
-				return endColorValue;
-			}
-		}
-
-		public float startWidth
-		{
-			get
-			{
-				return startWidthValue;
-			}
-		}
-
-		public float endWidth
-		{
-			get
-			{
-				return endWidthValue;
-			}
-		}
+		// Not in Unity 4: nothing is drawn, so the tests read the first colour and the positions here.
+		public Color startColor { get; private set; } = Color.white;
 
 		public Vector3 GetPosition(int index)
 		{
@@ -119,28 +73,9 @@ namespace UnityEngine
 			positions[index] = position;
 		}
 
-		public void SetVertexCount(int count)
-		{
-			while (positions.Count < count)
-			{
-				positions.Add(Vector3.zero);
-			}
-			if (positions.Count > count)
-			{
-				positions.RemoveRange(count, positions.Count - count);
-			}
-		}
-
 		public void SetColors(Color start, Color end)
 		{
-			startColorValue = start;
-			endColorValue = end;
-		}
-
-		public void SetWidth(float start, float end)
-		{
-			startWidthValue = start;
-			endWidthValue = end;
+			startColor = start;
 		}
 
 		internal override void AfterCopy()

@@ -92,18 +92,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				return rotation.eulerAngles;
-			}
-			set
-			{
-				rotation = Quaternion.Euler(value);
-			}
-		}
-
 		public Vector3 up
 		{
 			get

@@ -94,6 +94,22 @@ namespace SpaceHostCostToCost.Tests
 			return anchors.ToDictionary(p => p.Key, p => p.Value - up);
 		}
 
+		// Runs both examples a step at a time until done accepts what the step printed on each, for up to 30 s.
+		static void Poll(Peer host, string[] hostStep, Peer client, string[] clientStep, Func<List<string>, List<string>, bool> done)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (true)
+			{
+				host.Send(hostStep);
+				client.Send(clientStep);
+				if (done(host.Wait(), client.Wait()))
+				{
+					return;
+				}
+				Assert.True(clock.Elapsed.TotalSeconds < 30, "the examples did not get there in 30 s");
+			}
+		}
+
 		// The menu's "Multi Player", the lobby's address field cleared and typed, then Join.
 		static readonly string[] join = { "frames 2", "click 512 228", "frames 2", "click 512 493", "type " + string.Concat(Enumerable.Repeat("\\b", 9)),
 		                                  "type 127.0.0.1", "frames 2", "click 512 448" };
@@ -106,16 +122,19 @@ namespace SpaceHostCostToCost.Tests
 			{
 				host.Send("frames 2", "click 512 228", "frames 2", "click 512 548", "frames 2");
 				host.Wait();
-				host.Send("sleep 1500", "screen", "click 512 448", "sleep 300");
-				client.Send(join.Concat(new[] { "sleep 1500" }).ToArray());
-				Assert.Contains("Label \"Players: host, player 1\" at (512, 553)", host.Wait());
-				Assert.Contains("Connected to server as player 1", client.Wait());
+				client.Send(join);
+				bool connected = false;
+				Poll(host, new[] { "sleep 200", "screen" }, client, new[] { "sleep 200" }, (onHost, onClient) =>
+					(connected |= onClient.Contains("Connected to server as player 1")) && onHost.Contains("Label \"Players: host, player 1\" at (512, 553)"));
 
-				// Both load the game: the client zooms out and shows the labels to find its planets.
-				host.Send("sleep 5000");
-				client.Send("sleep 3000", "press KeypadMinus", "frames 100", "release KeypadMinus", "press L", "frames 2", "screen", "release L");
+				// Both run the game until the client shows all 8 planets and its home (id 1) has the ship materials for two
+				// fighters; then it zooms out and shows the labels to find them.
+				host.Send("click 512 448");
+				Poll(host, new[] { "sleep 200" }, client, new[] { "sleep 200", "press L", "frames 2", "screen", "release L" }, (onHost, onClient) =>
+					onClient.Count(l => l.StartsWith("GUIText") && l.Contains("id: ")) == 8
+					&& onClient.Any(l => l.Contains(",id: 1\"") && int.Parse(Regex.Match(l, "\\(S:(\\d+)/").Groups[1].Value) >= 20));
+				client.Send("press KeypadMinus", "frames 100", "release KeypadMinus", "press L", "frames 2", "screen", "release L");
 				List<string> shown = client.Wait();
-				host.Wait();
 				Dictionary<int, Vector2> planets = Planets(shown, 1);
 				Assert.Equal(8, planets.Count);
 				Vector2 target = planets.Where(p => p.Key > 1).Select(p => p.Value).OrderBy(p => (p - new Vector2(512, 384)).magnitude).First();

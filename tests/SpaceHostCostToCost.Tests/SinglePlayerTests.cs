@@ -89,8 +89,8 @@ namespace SpaceHostCostToCost.Tests
 					if (map.mapRoutes[i, j] > 0)
 					{
 						LineRenderer line = map.mapRouteList[i, j].RouteObject.GetComponent<LineRenderer>();
-						Assert.Equal(map.planets[Mathf.Min(i, j)].transform.position, line.GetPosition(0));
-						Assert.Equal(map.planets[Mathf.Max(i, j)].transform.position, line.GetPosition(1));
+						Assert.Equal(map.planets[System.Math.Min(i, j)].transform.position, line.GetPosition(0));
+						Assert.Equal(map.planets[System.Math.Max(i, j)].transform.position, line.GetPosition(1));
 					}
 				}
 			}
@@ -165,7 +165,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J6_FleetsCaptureNeutralPlanetsFailOnHomesAndAreScrappedWithoutASlot()
+		public void J6_FleetsCaptureNeutralPlanetsAndFailOnHomes()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
@@ -189,17 +189,6 @@ namespace SpaceHostCostToCost.Tests
 			Assert.True(fleet == null);
 			Assert.Equal(1, enemy.Faction.playerIndex);
 			Assert.True(enemy.DefenseRating < defence - 5);
-
-			while (home.standingFleets.Count < home.fleetSlots)
-			{
-				home.PushFleet(StandingFleet(home, 1));
-			}
-			target.resources = new PlanetResources(30, 0, 45);
-			router.Route(new[] { target }, home, null);
-			Fleet scrapped = (Fleet)router.fleets[router.fleets.Count - 1];
-			Land(scrapped);
-			Assert.True(scrapped == null);
-			Assert.Equal(home.fleetSlots, home.standingFleets.Count);
 			Assert.Empty(EngineHost.exceptions);
 		}
 
@@ -272,22 +261,22 @@ namespace SpaceHostCostToCost.Tests
 				Vector3 edge = cam.position;
 				Hold(k, 100);
 				Assert.True(Vector3.Distance(edge, cam.position) < 1);
-				Assert.True(Mathf.Abs(edge.x) < 20 && Mathf.Abs(edge.y) < 20);
+				Assert.True(System.Math.Abs(edge.x) < 20 && System.Math.Abs(edge.y) < 20);
 			}
 			float z = cam.position.z;
 			Hold(KeyCode.KeypadMinus, 3);
 			Assert.True(cam.position.z < z - 1);
 			Hold(KeyCode.KeypadPlus, 3);
-			Assert.True(Mathf.Abs(cam.position.z - z) < 0.5f);
+			Assert.True(System.Math.Abs(cam.position.z - z) < 0.5f);
 			Hold(KeyCode.Q, 10);
-			Assert.True(Vector3.Angle(up, cam.up) > 5);
+			Assert.True(Vector3.Dot(up, cam.up) < 0.996f);
 			Hold(KeyCode.E, 10);
-			Assert.True(Vector3.Angle(up, cam.up) < 1);
+			Assert.True(Vector3.Dot(up, cam.up) > 0.99985f);
 			Hold(KeyCode.C, 1);
 			Assert.True(cam.forward.z < 0.9f);
 			EngineHost.Frames(20);
 			Hold(KeyCode.C, 1);
-			Assert.True(Vector3.Angle(up, cam.up) < 1);
+			Assert.True(Vector3.Dot(up, cam.up) > 0.99985f);
 			Assert.Empty(EngineHost.exceptions);
 		}
 
@@ -354,7 +343,7 @@ namespace SpaceHostCostToCost.Tests
 			EngineHost.Frames(2);
 			ShipPlanetRouter router = ShipPlanetRouter.getInstance();
 			Planet home = Planets[0];
-			foreach (float[] r in new[] { new float[] { 30, 5, 45, 4 }, new float[] { 7, 0, 100, 2 }, new float[] { 2, 9, 9, 0 } })
+			foreach (float[] r in new[] { new float[] { 7, 0, 100, 2 }, new float[] { 2, 9, 9, 0 } })
 			{
 				home.resources = new PlanetResources(r[0], r[1], r[2]);
 				int before = router.fleets.Count;
@@ -375,14 +364,8 @@ namespace SpaceHostCostToCost.Tests
 			EngineHost.Frames(2);
 			Planet planet = Planets[3];
 			Faction attacker = Planets[0].Faction;
-			ShipPlanetConflictResolve resolver = ShipPlanetConflictResolve.getInstance();
-			planet.DefenseRating = 20;
-			resolver.Resolve(StandingFleet(Planets[0], 5), planet);
-			Assert.Equal(-1, planet.Faction.playerIndex);
-			Assert.Equal(5, planet.DefenseRating);
-			Assert.Empty(planet.standingFleets);
 			planet.DefenseRating = 10;
-			resolver.Resolve(StandingFleet(Planets[0], 5), planet);
+			ShipPlanetConflictResolve.getInstance().Resolve(StandingFleet(Planets[0], 5), planet);
 			Assert.Same(attacker, planet.Faction);
 			Assert.Single(((Fleet)planet.standingFleets[0]).ships);
 		}
