@@ -40,7 +40,10 @@ namespace UnityEngine
 		// World-space shape: a sphere (centre, radius) or an axis-aligned box (centre, half size).
 		internal abstract bool IsSphere { get; }
 
-		internal abstract Vector3 WorldCentre();
+		internal Vector3 WorldCentre()
+		{
+			return transform.position;
+		}
 
 		internal abstract Vector3 WorldExtent();
 	}
@@ -48,7 +51,6 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center = Vector3.zero;
 
 		internal override bool IsSphere
 		{
@@ -56,11 +58,6 @@ namespace UnityEngine
 			{
 				return true;
 			}
-		}
-
-		internal override Vector3 WorldCentre()
-		{
-			return transform.TransformPoint(center);
 		}
 
 		internal override Vector3 WorldExtent()
@@ -74,7 +71,6 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center = Vector3.zero;
 
 		internal override bool IsSphere
 		{
@@ -82,11 +78,6 @@ namespace UnityEngine
 			{
 				return false;
 			}
-		}
-
-		internal override Vector3 WorldCentre()
-		{
-			return transform.TransformPoint(center);
 		}
 
 		internal override Vector3 WorldExtent()
