@@ -1,8 +1,11 @@
 // Does what the Unity player does: registers the game's scenes, loads "Splash Screen", then runs frames and
 // feeds the mouse and keyboard from commands on standard input, one a line:
-//   frames N | mouse X Y | click X Y [B] | press KEY | release KEY | type TEXT | screen | sleep MS | quit
+//   frames N | mouse X Y | click X Y [B] | press KEY | release KEY | type TEXT | screen | sleep MS | seed N | quit
 // Coordinates are mouse coordinates (origin bottom-left); B 1 is the right button; in TEXT, \b deletes.
+// seed N fixes the random numbers from then on, so the same map comes again.
+// In a game, screen also lists the planets in front of the camera, each at its centre in mouse coordinates.
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
@@ -102,6 +105,7 @@ namespace SpaceHostCostToCost.Example
 			case "screen":
 				Console.WriteLine("scene \"" + EngineHost.currentScene + "\"");
 				EngineHost.PrintScreen();
+				PrintPlanets();
 				return true;
 			case "sleep":
 				if (words.Length != 2 || !int.TryParse(words[1], out n))
@@ -110,8 +114,44 @@ namespace SpaceHostCostToCost.Example
 				}
 				Sleep(n);
 				return true;
+			case "seed":
+				if (words.Length != 2 || !int.TryParse(words[1], out n))
+				{
+					return false;
+				}
+				UnityEngine.Random.seed = n;
+				return true;
 			}
 			return false;
+		}
+
+		// The planets of the scene's GameController (the synchronized ones in multiplayer) that are on the screen.
+		static void PrintPlanets()
+		{
+			foreach (Component c in EngineHost.AllComponents())
+			{
+				IEnumerable planets = null;
+				if (c is MultiPlayerGameController)
+				{
+					planets = ((MultiPlayerGameController)c).synchronizedPlanets;
+				}
+				else if (c is GameController && ((GameController)c).map != null)
+				{
+					planets = ((GameController)c).map.planets;
+				}
+				if (planets == null || Camera.main == null)
+				{
+					continue;
+				}
+				foreach (Planet planet in planets)
+				{
+					Vector3 at = Camera.main.WorldToScreenPoint(planet.transform.position);
+					if (at.z > 0 && at.x >= 0 && at.x <= Screen.width && at.y >= 0 && at.y <= Screen.height)
+					{
+						Console.WriteLine("Planet " + planet.id + " at (" + Math.Round(at.x) + ", " + Math.Round(at.y) + ")");
+					}
+				}
+			}
 		}
 
 		static bool Number(string word, out float value)

@@ -180,14 +180,14 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void CapturingAndLosingAPlanetPlayTheTwoSounds()
+		public void CapturingAPlanetPlaysGainAndLosingItPlaysLose()
 		{
 			SendHomeFleetToSix();
 			SoundManager sounds = Camera.main.GetComponent<SoundManager>();
 			FramesUntil(() => Map.planets[6].Faction.playerIndex == 0);
-			Assert.True(sounds.gainplanet.isPlaying ^ sounds.loseplanet.isPlaying);
+			Assert.True(sounds.gainplanet.isPlaying && !sounds.loseplanet.isPlaying);
 			FramesUntil(() => Map.planets[6].Faction.playerIndex == 1);
-			Assert.True(sounds.gainplanet.isPlaying && sounds.loseplanet.isPlaying);
+			Assert.True(sounds.loseplanet.isPlaying);
 		}
 
 		// Planets 0, 1 the AI's, 2 and 3 neutral, 4 the enemy's; routes 0-1, 1-2, 0-3, 3-4. Taking 2 makes 0 and 1 safe,

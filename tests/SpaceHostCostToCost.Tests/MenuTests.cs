@@ -124,14 +124,24 @@ namespace SpaceHostCostToCost.Tests
 			Assert.Equal(FactionType.BELIEBER, settings.factionTypes[0]);
 			EngineHost.Frame();
 			Line("GUIText \"The Beliebers\" at (543, 641)");
+			Assert.Empty(EngineHost.exceptions);
+		}
 
+		[Fact]
+		public void ASecondLobbyStartsTheTwoPlayersItShows()
+		{
+			Harness.Load("Lobby");
+			EngineHost.Frames(2);
+			ClickOn("Button \"Add Player\"");
 			ClickOn("GUIText \"Menu\"");
 			Assert.Equal("Splash Screen", EngineHost.currentScene);
 			ClickOn("GUIText \"Single Player\"");
 			Assert.Equal("Lobby", EngineHost.currentScene);
 			EngineHost.Frame();
+			Assert.Single(GUIHost.screenLines, l => l.StartsWith("GUIText \"Computer\""));
 			ClickOn("GUIText \"Start Game\"");
 			Assert.Equal("Space1", EngineHost.currentScene);
+			Assert.Equal(2, EngineHost.AllComponents().OfType<SinglePlayerGameController>().Single().factions.Count);
 			Assert.Empty(EngineHost.exceptions);
 		}
 

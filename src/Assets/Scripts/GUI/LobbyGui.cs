@@ -216,6 +216,7 @@ namespace SpaceHostCostToCost
 			playerList[1].playerOn = true;
 			playerList[1].infoChange = true;
 
+			MapSettings.GetInstance().clientCount = numPlayers;
 			MapSettings.GetInstance().factionTypes[0] = FactionType.CRIXUS;
 			MapSettings.GetInstance().aiTypes[1] = AIType.DEFENSIVE;
 		}

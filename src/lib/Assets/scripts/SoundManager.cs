@@ -11,14 +11,14 @@ public class SoundManager :
 
     public void playLose()
     {
-      if(gainplanet != null){
-        gainplanet.Play();
+      if(loseplanet != null){
+        loseplanet.Play();
       }
     }
     public void playGain()
     {
-      if(loseplanet != null){
-        loseplanet.Play();
+      if(gainplanet != null){
+        gainplanet.Play();
       }
     }
 
