@@ -44,6 +44,10 @@ namespace SpaceHostCostToCost
 				GUI.Label(new Rect(362, 200, 300, 30), players);
 				if (Network.connections.Length > 0 && GUI.Button(new Rect(412, 300, 200, 40), "Start"))
 				{
+					for (int i = 0; i < Network.connections.Length; i++)
+					{
+						networkView.RPC("SetPlayerID", Network.connections[i], i + 1);
+					}
 					networkView.RPC("StartGame", RPCMode.All, Network.connections.Length + 1);
 				}
 			}
@@ -72,6 +76,13 @@ namespace SpaceHostCostToCost
 			Debug.Log("Connected to server as player " + playerID);
 		}
 
+		// The client's place among the players in the game (the host is 0), its faction's index.
+		[RPC]
+		void SetPlayerID(int id)
+		{
+			playerID = id;
+		}
+
 		[RPC]
 		void StartGame(int clientCount)
 		{
@@ -84,6 +95,12 @@ namespace SpaceHostCostToCost
 		void OnLevelWasLoaded(int level)
 		{
 			Network.isMessageQueueRunning = true;
+		}
+
+		// Leaving the game (Menu, or the game's end) leaves the session.
+		void OnDestroy()
+		{
+			Network.Disconnect();
 		}
 	}
 }

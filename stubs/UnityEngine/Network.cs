@@ -217,13 +217,14 @@ namespace UnityEngine
 			}
 			bool here = mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && isServer);
 			bool there = mode != RPCMode.Server ? (isServer || isClient) : !isServer && isClient;
-			if (here)
-			{
-				Dispatch(view, name, args);
-			}
+			// Out first, so a call that ends the session here (a game's end) still reaches the others.
 			if (there)
 			{
 				Transmit(view.viewID, name, mode, target, args);
+			}
+			if (here)
+			{
+				Dispatch(view, name, args);
 			}
 		}
 

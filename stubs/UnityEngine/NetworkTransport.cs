@@ -140,8 +140,10 @@ namespace UnityEngine
 			reading.Start();
 		}
 
+		// What was sent goes out before the connections close.
 		static void CloseAll()
 		{
+			SendAll();
 			lock (incoming)
 			{
 				if (listener != null)

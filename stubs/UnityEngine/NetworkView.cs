@@ -37,6 +37,12 @@ namespace UnityEngine
 			Network.Send(this, name, mode, -1, args);
 		}
 
+		// To that player only (run here if it is this peer).
+		public void RPC(string name, NetworkPlayer target, params object[] args)
+		{
+			Network.Send(this, name, RPCMode.Others, target.index, args);
+		}
+
 		public static NetworkView Find(NetworkViewID viewID)
 		{
 			NetworkView view;

@@ -78,20 +78,17 @@ namespace SpaceHostCostToCost.Tests
 			}
 		}
 
-		// Where a screen (L held) shows each planet: a label is drawn upper-left anchored from one unit above its planet,
-		// 9.6 px a character and 16 px a line, and the home planet (id home) sits at the centre (512, 384).
-		static Dictionary<int, Vector2> Planets(List<string> screen, int home)
+		// The planets a screen lists, each at its centre.
+		static Dictionary<int, Vector2> Planets(List<string> screen)
 		{
-			Dictionary<int, Vector2> anchors = new Dictionary<int, Vector2>();
-			foreach (string line in screen.Where(l => l.StartsWith("GUIText") && l.Contains("id: ")))
-			{
-				Match m = Regex.Match(line, "^GUIText \"(.*)\" at \\((-?\\d+), (-?\\d+)\\)");
-				string[] rows = m.Groups[1].Value.Split(new[] { "\\n" }, StringSplitOptions.None);
-				int id = int.Parse(rows.Last().Substring(rows.Last().IndexOf("id: ") + 4), CultureInfo.InvariantCulture);
-				anchors[id] = new Vector2(int.Parse(m.Groups[2].Value) - 4.8f * rows.Max(r => r.Length), int.Parse(m.Groups[3].Value) + 8 * rows.Length);
-			}
-			Vector2 up = anchors[home] - new Vector2(512, 384);
-			return anchors.ToDictionary(p => p.Key, p => p.Value - up);
+			return screen.Select(l => Regex.Match(l, "^Planet (\\d+) at \\((-?\\d+), (-?\\d+)\\)")).Where(m => m.Success).ToDictionary(
+				m => int.Parse(m.Groups[1].Value), m => new Vector2(int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value)));
+		}
+
+		// The defence a screen's label (L held) shows for planet id.
+		static int Defence(List<string> screen, int id)
+		{
+			return int.Parse(Regex.Match(screen.Single(l => l.Contains(",id: " + id + "\"")), "\\(D:(\\d+)/").Groups[1].Value);
 		}
 
 		// Runs both examples a step at a time until done accepts what the step printed on each, for up to 30 s.
@@ -122,21 +119,26 @@ namespace SpaceHostCostToCost.Tests
 			{
 				host.Send("frames 2", "click 512 228", "frames 2", "click 512 548", "frames 2");
 				host.Wait();
+				// The client joins, goes back to the menu and joins again: the network numbers it 2, the game 1.
+				client.Send(join);
+				Poll(host, new[] { "sleep 200" }, client, new[] { "sleep 200" }, (onHost, onClient) => onClient.Contains("Connected to server as player 1"));
+				client.Send("click 512 348");
 				client.Send(join);
 				bool connected = false;
 				Poll(host, new[] { "sleep 200", "screen" }, client, new[] { "sleep 200" }, (onHost, onClient) =>
-					(connected |= onClient.Contains("Connected to server as player 1")) && onHost.Contains("Label \"Players: host, player 1\" at (512, 553)"));
+					(connected |= onClient.Contains("Connected to server as player 2")) && onHost.Contains("Label \"Players: host, player 2\" at (512, 553)"));
 
 				// Both run the game until the client shows all 8 planets and its home (id 1) has the ship materials for two
 				// fighters; then it zooms out and shows the labels to find them.
 				host.Send("click 512 448");
+				bool indexed = false;
 				Poll(host, new[] { "sleep 200" }, client, new[] { "sleep 200", "press L", "frames 2", "screen", "release L" }, (onHost, onClient) =>
-					onClient.Count(l => l.StartsWith("GUIText") && l.Contains("id: ")) == 8
+					(indexed |= onClient.Contains("Setting player index for client: 1"))
+					&& onClient.Count(l => l.StartsWith("GUIText") && l.Contains("id: ")) == 8
 					&& onClient.Any(l => l.Contains(",id: 1\"") && int.Parse(Regex.Match(l, "\\(S:(\\d+)/").Groups[1].Value) >= 20));
-				client.Send("press KeypadMinus", "frames 100", "release KeypadMinus", "press L", "frames 2", "screen", "release L");
-				List<string> shown = client.Wait();
-				Dictionary<int, Vector2> planets = Planets(shown, 1);
-				Assert.Equal(8, planets.Count);
+				client.Send("press KeypadMinus", "frames 100", "release KeypadMinus", "screen");
+				Dictionary<int, Vector2> planets = Planets(client.Wait());
+				Assert.Equal(new Vector2(512, 384), planets[1]);
 				Vector2 target = planets.Where(p => p.Key > 1).Select(p => p.Value).OrderBy(p => (p - new Vector2(512, 384)).magnitude).First();
 
 				// The client selects its home planet and clicks the nearest other one: its new fleet flies there and captures it.
@@ -158,7 +160,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void LobbyStartsOnlyWithAPeerAndBufferedCallsReachAPeerThatJoinsLater()
+		public void LobbyStartsWithAPeerThatGetsBufferedCallsThenDefenceSyncsAndTheEndDisconnects()
 		{
 			Harness.Load("MultiplayerLobby");
 			try
@@ -181,6 +183,41 @@ namespace SpaceHostCostToCost.Tests
 					EngineHost.Frame();
 					Assert.Contains("Label \"Players: host, player 1\" at (512, 553)", GUIHost.screenLines);
 					Assert.Contains("Button \"Start\" at (512, 448)", GUIHost.screenLines);
+
+					// The host's fleet attacks the client's home: the client's copy shows the defence the host has left it.
+					Harness.Click(512, 448);
+					MultiPlayerGameController game = EngineHost.AllComponents().OfType<MultiPlayerGameController>().Single();
+					EngineHost.Frame();
+					client.Send("frames 10");
+					client.Wait();
+					EngineHost.Frames(1000);
+					Planet enemy = (Planet)game.synchronizedPlanets[1];
+					foreach (Planet planet in new[] { (Planet)game.synchronizedPlanets[0], enemy })
+					{
+						Vector3 at = Camera.main.WorldToScreenPoint(planet.transform.position);
+						Harness.Click(at.x, at.y);
+					}
+					float before = 0;
+					for (int i = 0; i < 3000 && enemy.DefenseRating >= before; i++)
+					{
+						before = enemy.DefenseRating;
+						EngineHost.Frame();
+					}
+					Assert.True(enemy.DefenseRating < before);
+					client.Send("press L", "frames 5", "screen", "release L");
+					Assert.InRange(Defence(client.Wait(), 1), (int)enemy.DefenseRating - 1, (int)enemy.DefenseRating + 1);
+
+					// Every planet the host's: the game ends and neither side stays connected.
+					foreach (Planet planet in game.synchronizedPlanets)
+					{
+						game.networkView.RPC("changePlanetFaction", RPCMode.AllBuffered, planet.id, 0);
+					}
+					EngineHost.Frame();
+					Assert.Equal("Victory", EngineHost.currentScene);
+					Assert.False(Network.isServer || Network.isClient);
+					client.Send("sleep 500", "click 512 307", "frames 2", "click 512 228", "frames 2", "screen");
+					Assert.Contains("Button \"Host\" at (512, 548)", client.Wait());
+					Assert.Empty(EngineHost.exceptions);
 				}
 			}
 			finally

@@ -77,6 +77,9 @@ namespace SpaceHostCostToCost{
 				return true;
 			} 
 			planet.DefenseRating -= ship.planetAttack;
+			if (Network.isServer) {
+				gameController.networkView.RPC ("setPlanetDefense", RPCMode.Others, planet.id, planet.DefenseRating);
+			}
 			if (ship.classIndex == 5) {
 				((FlagShip)ship).health -= ((float)planet.DefenseRating * 0.25f);
 			}
