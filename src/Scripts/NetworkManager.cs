@@ -58,7 +58,6 @@ namespace SpaceHostCostToCost
 
 			if (GUI.Button(new Rect(412, 400, 200, 40), "Menu"))
 			{
-				Network.Disconnect();
 				Destroy(gameObject);
 				Application.LoadLevel("Splash Screen");
 			}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -129,7 +128,7 @@ namespace SpaceHostCostToCost.Tests
 					(connected |= onClient.Contains("Connected to server as player 2")) && onHost.Contains("Label \"Players: host, player 2\" at (512, 553)"));
 
 				// Both run the game until the client shows all 8 planets and its home (id 1) has the ship materials for two
-				// fighters; then it zooms out and shows the labels to find them.
+				// fighters; then it zooms out and lists the planets on its screen.
 				host.Send("click 512 448");
 				bool indexed = false;
 				Poll(host, new[] { "sleep 200" }, client, new[] { "sleep 200", "press L", "frames 2", "screen", "release L" }, (onHost, onClient) =>
