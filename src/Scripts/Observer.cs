@@ -60,10 +60,11 @@ namespace SpaceHostCostToCost {
 					return;
 				}
 					
-				if(!observers.ContainsKey(observed.GetInstanceID()))
+				if(observers.ContainsKey(observed.GetInstanceID()))
 				{
-					observers.Add(observed.GetInstanceID(), observed);
+					return;
 				}
+				observers.Add(observed.GetInstanceID(), observed);
 			}
 			else
 			{

@@ -22,13 +22,13 @@ namespace SpaceHostCostToCost.Tests
 			Harness.Click(p.x, p.y);
 		}
 
-		// Seed 1: home 0 touches 4 and 5; the fleet sent to 6 flies past 4, meets the AI's fleets and takes 6.
-		static void SendHomeFleetToSix()
+		// Seed 1: home 0 touches 4 and 5; the fleet sent to 7 flies past 4, meets the AI's fleets and takes 7.
+		static void SendHomeFleetToSeven()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(300);
 			ClickPlanet(0);
-			ClickPlanet(6);
+			ClickPlanet(7);
 		}
 
 		static void FramesUntil(Func<bool> done, Action eachFrame = null)
@@ -80,15 +80,15 @@ namespace SpaceHostCostToCost.Tests
 		[Fact]
 		public void FogLiftsOnCaptureAndWhereAFleetLooks()
 		{
-			SendHomeFleetToSix();
+			SendHomeFleetToSeven();
 			Assert.Equal(11, Map.planets[0].gameObject.layer);
 			Assert.Equal(new[] { 10, 10 }, new[] { Map.planets[4].gameObject.layer, Map.planets[5].gameObject.layer });
 			Assert.True(Fog.SEMI_FOG == Map.planets[4].renderer.material.color);
-			Assert.Equal(9, Map.planets[2].gameObject.layer);
-			Assert.True(Fog.FULL_FOG == Map.planets[2].renderer.material.color);
+			Assert.Equal(9, Map.planets[6].gameObject.layer);
+			Assert.True(Fog.FULL_FOG == Map.planets[6].renderer.material.color);
 			List<int> passedLayers = new List<int>();
 			bool enemySeen = false;
-			FramesUntil(() => Map.planets[6].Faction.playerIndex == 0, () =>
+			FramesUntil(() => Map.planets[7].Faction.playerIndex == 0, () =>
 			{
 				passedLayers.Add(Map.planets[4].gameObject.layer);
 				foreach (Ship ship in EngineHost.AllComponents().OfType<Ship>())
@@ -99,13 +99,13 @@ namespace SpaceHostCostToCost.Tests
 			Assert.Contains(11, passedLayers);
 			Assert.Equal(10, passedLayers.Last());
 			Assert.True(enemySeen);
-			Assert.Equal(new[] { 10, 10 }, new[] { Map.planets[2].gameObject.layer, Map.mapRouteList[6, 2].RouteObject.layer });
+			Assert.Equal(new[] { 10, 10 }, new[] { Map.planets[6].gameObject.layer, Map.mapRouteList[7, 6].RouteObject.layer });
 			EngineHost.Frames(50);
-			Assert.InRange(RouteColor(6, 2).r, 0.2f, 0.9f);
-			Assert.InRange(Map.planets[2].renderer.material.color.r, 0.15f, 0.45f);
+			Assert.InRange(RouteColor(7, 6).r, 0.2f, 0.9f);
+			Assert.InRange(Map.planets[6].renderer.material.color.r, 0.15f, 0.45f);
 			EngineHost.Frames(60);
-			Assert.InRange(RouteColor(6, 2).r, 0.97f, 1f);
-			Assert.InRange(Map.planets[2].renderer.material.color.r, 0.48f, 0.5f);
+			Assert.InRange(RouteColor(7, 6).r, 0.97f, 1f);
+			Assert.InRange(Map.planets[6].renderer.material.color.r, 0.48f, 0.5f);
 			Assert.Empty(EngineHost.exceptions);
 		}
 
@@ -156,7 +156,7 @@ namespace SpaceHostCostToCost.Tests
 		[Fact]
 		public void LasersFlyBetweenPassingFleetsAndVanishOnArrival()
 		{
-			SendHomeFleetToSix();
+			SendHomeFleetToSeven();
 			Dictionary<Effect, float> lastDistance = new Dictionary<Effect, float>();
 			int arrived = 0;
 			FramesUntil(() => arrived > 0 && lastDistance.Keys.All(l => l == null), () =>
@@ -182,11 +182,11 @@ namespace SpaceHostCostToCost.Tests
 		[Fact]
 		public void CapturingAPlanetPlaysGainAndLosingItPlaysLose()
 		{
-			SendHomeFleetToSix();
+			SendHomeFleetToSeven();
 			SoundManager sounds = Camera.main.GetComponent<SoundManager>();
-			FramesUntil(() => Map.planets[6].Faction.playerIndex == 0);
+			FramesUntil(() => Map.planets[7].Faction.playerIndex == 0);
 			Assert.True(sounds.gainplanet.isPlaying && !sounds.loseplanet.isPlaying);
-			FramesUntil(() => Map.planets[6].Faction.playerIndex == 1);
+			FramesUntil(() => Map.planets[7].Faction.playerIndex == 1);
 			Assert.True(sounds.loseplanet.isPlaying);
 		}
 
@@ -260,8 +260,8 @@ namespace SpaceHostCostToCost.Tests
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
-			GameObject planet = Map.planets[2].gameObject;
-			Renderer halo = Map.planets[2].halo.renderer;
+			GameObject planet = Map.planets[6].gameObject;
+			Renderer halo = Map.planets[6].halo.renderer;
 			Assert.Equal(0.05f, halo.material.color.r, 3);
 			ColorAnimatorUtil.DescendingSetNextColorMask(planet, Fog.SEMI_FOG);
 			ColorAnimatorUtil.DescendingColorAnimatorAdvance(planet, 1f, true);

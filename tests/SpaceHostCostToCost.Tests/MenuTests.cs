@@ -85,6 +85,7 @@ namespace SpaceHostCostToCost.Tests
 				EngineHost.Frames(2);
 				Assert.Equal(shown[i], Line("TextField"));
 				Assert.Equal(counts[i], settings.planetCount);
+				Assert.Equal(new Vector2(counts[i] * 2, counts[i] * 2), settings.mapBounds);
 				Assert.Equal(shown[i].EndsWith("red"), Line("GUIText \"Start Game\"").EndsWith("gray"));
 			}
 			string[] areas = { "High\" at (870, 506)", "Low\" at (870, 438)", "Medium\" at (870, 472)" };
@@ -101,6 +102,11 @@ namespace SpaceHostCostToCost.Tests
 			ClickOn("Button \"toolClicked\"");
 			Assert.False(settings.useToolTip);
 
+			// a player added and removed while a race list is open
+			Harness.Click(397, 603);
+			ClickOn("Button \"Add Player\"");
+			ClickOn("Button \"Remove Player\"");
+			ClickOn("Button \"Defensive\"");
 			for (int i = 3; i <= 9; i++)
 			{
 				ClickOn("Button \"Add Player\"");

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,19 @@ namespace SpaceHostCostToCost.Tests
 			EngineHost.PressKey(key);
 			EngineHost.Frames(frames);
 			EngineHost.ReleaseKey(key);
+			EngineHost.Frame();
+		}
+
+		// Holds the right button on p, drags 100 pixels out at angle (degrees) and lets go.
+		static void RightDrag(Planet p, float angle)
+		{
+			Vector3 at = OnScreen(p);
+			EngineHost.MoveMouse(at.x, at.y);
+			EngineHost.PressKey(KeyCode.Mouse1);
+			EngineHost.Frame();
+			EngineHost.MoveMouse(at.x + 100 * Mathf.Cos(angle * Mathf.Deg2Rad), at.y + 100 * Mathf.Sin(angle * Mathf.Deg2Rad));
+			EngineHost.Frame();
+			EngineHost.ReleaseKey(KeyCode.Mouse1);
 			EngineHost.Frame();
 		}
 
@@ -80,19 +94,35 @@ namespace SpaceHostCostToCost.Tests
 			MapSettings settings = MapSettings.GetInstance();
 			GalaxyMap map = GalaxyMap.getInstance();
 			Assert.Equal(settings.planetCount, map.planets.Length);
+			int[] degrees = (int[])typeof(GalaxyMap).GetField("degrees", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map);
+			float[] lengths = new float[map.planets.Length];
+			int routes = 0;
 			for (int i = 0; i < map.planets.Length; i++)
 			{
 				Assert.Equal(i, map.planets[i].id);
 				Assert.Equal(i < settings.clientCount ? i : -1, map.planets[i].Faction.playerIndex);
+				int degree = 0;
 				for (int j = 0; j < map.planets.Length; j++)
 				{
 					if (map.mapRoutes[i, j] > 0)
 					{
+						// a route is as long as the planets stand apart
+						Assert.Equal(Vector3.Distance(map.planets[i].transform.position, map.planets[j].transform.position), map.mapRoutes[i, j], 3);
+						lengths[i] += map.mapRoutes[i, j];
+						degree++;
+						routes += i < j ? 1 : 0;
 						LineRenderer line = map.mapRouteList[i, j].RouteObject.GetComponent<LineRenderer>();
 						Assert.Equal(map.planets[System.Math.Min(i, j)].transform.position, line.GetPosition(0));
 						Assert.Equal(map.planets[System.Math.Max(i, j)].transform.position, line.GetPosition(1));
 					}
 				}
+				Assert.Equal(degree, degrees[i]);
+			}
+			// other planets hold more the longer their routes are against the average route
+			float average = lengths.Sum() / 2 / routes;
+			for (int i = settings.clientCount; i < map.planets.Length; i++)
+			{
+				Assert.Equal(30 * lengths[i] / average, map.planets[i].maxResources.pop, 2);
 			}
 			HashSet<int> reached = new HashSet<int> { 0 };
 			Queue<int> open = new Queue<int>(reached);
@@ -123,6 +153,11 @@ namespace SpaceHostCostToCost.Tests
 			Harness.Load("Space1");
 			EngineHost.Frame();
 			Planet home = Planets[0];
+			// 1% more growth and repair per population: 50 grows the base rates by half
+			home.resources = new PlanetResources(50, 0, 0);
+			EngineHost.Frame();
+			Assert.Equal(home.growthRates.buildMats * 1.5f * Time.deltaTime, home.resources.buildMats, 4);
+			Assert.Equal(0.3f * 1.5f, home.DefenseRepairRate, 2);
 			home.resources = home.maxResources - new PlanetResources(1, 1, 1);
 			home.DefenseRating = 50;
 			EngineHost.Frames(100);
@@ -207,6 +242,11 @@ namespace SpaceHostCostToCost.Tests
 			EngineHost.ReleaseKey(KeyCode.Alpha2);
 			Assert.Single(home.standingFleets);
 			Assert.Equal(3, ((Fleet)home.standingFleets[0]).ships.Count);
+			home.PushFleet(StandingFleet(home, 1));
+			home.PushFleet(StandingFleet(home, 2));
+			home.MergeFleets(new ArrayList { 1, 2, 3 });
+			Assert.Single(home.standingFleets);
+			Assert.Equal(6, ((Fleet)home.standingFleets[0]).ships.Count);
 			Assert.Empty(EngineHost.exceptions);
 		}
 
@@ -216,21 +256,13 @@ namespace SpaceHostCostToCost.Tests
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
 			Planet home = Planets[0];
-			Vector3 at = OnScreen(home);
 			PlanetResources growth = home.growthRates, max = home.maxResources;
 			float repair = home.DefenseRepairRate;
 			DevType[] dev = { DevType.BUILD_MAT, DevType.POPULATION, DevType.POPULATION, DevType.SHIP_MAT, DevType.SHIP_MAT, DevType.DEFENSE, DevType.DEFENSE, DevType.BUILD_MAT };
 			for (int k = 0; k < 9; k++)
 			{
 				home.resources = k < 8 ? home.maxResources : new PlanetResources(0, 0, 0);
-				float angle = (22.5f + 45 * (k % 8)) * Mathf.Deg2Rad;
-				EngineHost.MoveMouse(at.x, at.y);
-				EngineHost.PressKey(KeyCode.Mouse1);
-				EngineHost.Frame();
-				EngineHost.MoveMouse(at.x + 100 * Mathf.Cos(angle), at.y + 100 * Mathf.Sin(angle));
-				EngineHost.Frame();
-				EngineHost.ReleaseKey(KeyCode.Mouse1);
-				EngineHost.Frame();
+				RightDrag(home, 22.5f + 45 * (k % 8));
 				if (k < 8)
 				{
 					BuildingType b = k == 0 || k == 2 || k == 4 || k == 6 ? BuildingType.STORAGE : BuildingType.FACTORY;
@@ -242,6 +274,11 @@ namespace SpaceHostCostToCost.Tests
 			Assert.Equal(8, home.transform.FindChild("Buildings").childCount);
 			Assert.True(home.growthRates.pop > growth.pop && home.maxResources.shipMats > max.shipMats);
 			Assert.True(home.DefenseRepairRate > repair);
+			// a planet the player does not own gets no building, however rich
+			Planet neutral = NeutralNeighbour(home);
+			neutral.resources = neutral.maxResources;
+			RightDrag(neutral, 22.5f);
+			Assert.Equal(0, neutral.transform.FindChild("Buildings").childCount);
 			Assert.Empty(EngineHost.exceptions);
 		}
 

@@ -202,7 +202,7 @@ namespace SpaceHostCostToCost{
 			}
 			else
 			{
-				targetPlayerClient = gameController.clients[GUIPlanet.Faction.playerIndex];
+				targetPlayerClient = gameController.clients[playerIndex];
 			}
 			
 			if(GUIPlanet.Faction.playerIndex == targetPlayerClient.faction.playerIndex)

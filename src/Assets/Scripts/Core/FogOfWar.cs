@@ -251,7 +251,7 @@ namespace SpaceHostCostToCost {
 							if (this.map.mapRoutes[planet.id,i] > 0) {//there is a route
 								int layer = map.planets[i].gameObject.layer;
 								if (layer.Equals(9)) {
-									if (!objectObservationStates.ContainsKey(planet.GetInstanceID())) {
+									if (!objectObservationStates.ContainsKey(map.planets[i].gameObject.GetInstanceID())) {
 										LayerUtil.ChangeLayerOfHierarchy(10, map.planets[i].gameObject, 2);
 										ColorAnimatorUtil.DescendingSetNextColorMask(map.planets[i].gameObject, Fog.SEMI_FOG);
 									} else {

@@ -201,7 +201,9 @@ namespace SpaceHostCostToCost
 				colorBox2.guiTexture.pixelInset = new Rect(Screen.width/12 + optFont*2 + 4 + Screen.width*.25f, planetOptPoint, Screen.width*.3f, optFont*2);
 				
 				playerList[i-1].playerTitle = new GameObject("Player " + i);
+				playerList[i-1].playerTitle.AddComponent(typeof(GUIText));
 				playerList[i-1].playerRace = new GameObject("Race " + i);;
+				playerList[i-1].playerRace.AddComponent(typeof(GUIText));
 				playerList[i-1].playerOn = false;
 				playerList[i-1].BarLocation = planetOptPoint;
 				playerList[i-1].playerIsAI = true;
@@ -310,6 +312,8 @@ namespace SpaceHostCostToCost
 			if (int.TryParse(startNumPlanet,out planetNum) || startNumPlanet.Equals(string.Empty)){
 				if (minNumPlanets <= planetNum && planetNum <= maxNumPlanets){
 					MapSettings.GetInstance().planetCount=planetNum;
+					float areaScale = mapAreaSelect.Equals("High") ? 2.5f : mapAreaSelect.Equals("Low") ? 1.5f : 2f;
+					MapSettings.GetInstance().mapBounds=new Vector2(planetNum*areaScale,planetNum*areaScale);
 					textFieldStyle.normal.textColor = Color.white;
 					StartButton.gameObject.SetActive(true);
 					StartDisabled.gameObject.SetActive(false);

@@ -61,7 +61,9 @@ public class SplashScreenClick : MonoBehaviour {
 	
 	//Styling GUIText
 	void StyleGUI(GameObject textObject,string textValue, Vector2 pos, Font fontType, int size){
-		textObject.AddComponent(typeof(GUIText)); //Adding the text component to the gameObject
+		if (textObject.GetComponent(typeof(GUIText)) == null){
+			textObject.AddComponent(typeof(GUIText)); //Adding the text component to the gameObject
+		}
 		textObject.guiText.anchor = TextAnchor.MiddleCenter; // start the text at mid screen
 		textObject.guiText.text = textValue; //assigning the initial text to the game object
 		textObject.guiText.pixelOffset = pos; //setting the position of the text

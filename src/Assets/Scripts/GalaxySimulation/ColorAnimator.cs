@@ -89,12 +89,6 @@ public class ColorAnimator
 		int id = obj.GetInstanceID();
 		ColorState current = currentStates[id];
 		ColorState next = nextStates[id];
-		// ColorAnimatorUtil reaches a child twice: the second call must not restart the fade at its end
-		if (current.baseColor == next.baseColor && current.colorMask == next.colorMask)
-		{
-			return;
-		}
-
 		ColorLerper lerper = obj.GetComponent<ColorLerper>();
 		if (lerper == null)
 		{

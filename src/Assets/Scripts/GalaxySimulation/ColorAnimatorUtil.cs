@@ -15,11 +15,6 @@ public class ColorAnimatorUtil
 		{
 			GameObject child = parent.transform.GetChild(i).gameObject;
 			
-			if (ca.HasAnimation(child))
-			{
-				ca.Advance(child, duration, applyMask);
-			}
-			
 			DescendingColorAnimatorAdvance(child, duration, applyMask);
 		}
 	}
@@ -36,11 +31,6 @@ public class ColorAnimatorUtil
 		for (int i = 0; i < parent.transform.childCount; ++i)
 		{
 			GameObject child = parent.transform.GetChild(i).gameObject;
-			
-			if (ca.HasAnimation(child))
-			{
-				ca.AdvanceInstantly(child, applyMask);
-			}
 			
 			DescendingColorAnimatorAdvanceInstantly(child, applyMask);
 		}

@@ -401,18 +401,19 @@ namespace SpaceHostCostToCost
         public void MergeFleets(ArrayList indeces)
         {
             Fleet mergeTarget = null;
-            for(int i = 1; i<=standingFleets.Count; i++)
+            ArrayList slots = new ArrayList(standingFleets);
+            for(int i = 1; i<=slots.Count; i++)
             {
                 Debug.Log("attempting fleet merge");
                 if (indeces.Contains(i))
                 {
                     if (mergeTarget == null)
                     {
-                        mergeTarget = (Fleet)standingFleets[i-1];
+                        mergeTarget = (Fleet)slots[i-1];
                     }
                     else
                     {
-                        Fleet g = PopFleet(i-1);
+                        Fleet g = PopFleet(standingFleets.IndexOf(slots[i-1]));
                         mergeTarget.merge(g); 
                     }
                 }
@@ -422,7 +423,7 @@ namespace SpaceHostCostToCost
         protected PlanetResources GetGrowthBonus()
         {
             //Logic for increasing/decreassing bonus resources. 1% bonus per pop.
-            PlanetResources growthBonusAmt = growthRates + (growthRates * (resources.pop*0.01f));
+            PlanetResources growthBonusAmt = growthRates * (resources.pop*0.01f);
             return growthBonusAmt;
         }
         
@@ -433,7 +434,7 @@ namespace SpaceHostCostToCost
         
         private float GetDefRepairBonus()
         {
-            return defenseRepairRate + (defenseRepairRate * (resources.pop*0.01f));
+            return defenseRepairRate * (resources.pop*0.01f);
         }
         
         protected void Grow()

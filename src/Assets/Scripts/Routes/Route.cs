@@ -25,7 +25,7 @@ namespace SpaceHostCostToCost
             
             if(routeVisual == null)
             {
-                routeVisual = new LineRenderer();
+                routeVisual = routeObj.AddComponent<LineRenderer>();
             }
             
             routeVisual.SetPosition(0,startPlanet.transform.position);
@@ -54,7 +54,7 @@ namespace SpaceHostCostToCost
             if(startPlanet.id == planetId)
             { 
                 lerper.Lerp(routeVisual,iniColor,finalColor, endColor,endColor, duration);
-                startColor = iniColor;
+                startColor = finalColor;
             }
             else if (endPlanet.id == planetId) {
                 lerper.Lerp(routeVisual,startColor, startColor, iniColor, finalColor, duration);

@@ -30,9 +30,9 @@ namespace SpaceHostCostToCost {
         void Update() {
             if (!(Network.isClient || Network.isServer)) {
                 foreach (Fleet fleet in router.fleets) {
-                    if (!fleet.isStanding) {
+                    if (!fleet.isStanding && fleet.planetRoute != null && fleet.planetRoute.Count > 0) {
                         foreach (Fleet fleet2 in router.fleets) {
-                            if (!fleet2.isStanding && fleet2.faction.playerIndex != fleet.faction.playerIndex) {
+                            if (!fleet2.isStanding && fleet2.planetRoute != null && fleet2.planetRoute.Count > 0 && fleet2.faction.playerIndex != fleet.faction.playerIndex) {
                                 float dist = gameController.map.mapRoutes[fleet.planetRoute.Peek().id, fleet2.planetRoute.Peek().id];
                                 if (dist > 0 && (fleet.transform.position - fleet2.transform.position).magnitude < dist) {
                                     Debug.Log("firing laser on collision : " + fleet.planetRoute.Peek().id + "," + fleet2.planetRoute.Peek().id);

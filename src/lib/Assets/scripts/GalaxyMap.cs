@@ -49,12 +49,16 @@ namespace SpaceHostCostToCost
 
             //scale resources based on degree of nodes
             float averageRoute = 0;
+            int routeCount = 0;
             for (int i = 0; i < mapSettings.planetCount; i++) {
                 for (int j = i; j < mapSettings.planetCount; j++) {
                     averageRoute += mapRoutes [i, j];
+                    if (mapRoutes [i, j] > 0) {
+                        routeCount++;
+                    }
                 }
             }
-            averageRoute /= mapSettings.planetCount;
+            averageRoute /= routeCount;
 
             for (int i = 0; i < mapSettings.planetCount; i++) {
                 //based on number of routes
@@ -189,6 +193,12 @@ namespace SpaceHostCostToCost
                 translationVector /= 1.75f;
 
                 planets [i].transform.position += translationVector;
+                for (int j = homeCount; j < planets.Length; j++) {
+                    if (mapRoutes [i, j] > 0) {
+                        mapRoutes [i, j] = Vector3.Distance (planets [j].transform.position, planets [i].transform.position);
+                        mapRoutes [j, i] = mapRoutes [i, j];
+                    }
+                }
             }
         }
 
@@ -424,7 +434,7 @@ namespace SpaceHostCostToCost
                 Sector from = sectors [i];
                 //connect routes
                 for (int j = 0; j < from.sectorPlanetCnt; j++) {
-                    for (int k = 0; k < from.sectorPlanetCnt; k++) {
+                    for (int k = j + 1; k < from.sectorPlanetCnt; k++) {
                         //is the distance negative? avoid negative distancing
                         float distance = from.sectorRoutes [j, k];
                         if (distance > 0) {
