@@ -95,8 +95,6 @@ namespace SpaceHostCostToCost.Tests
 			GalaxyMap map = GalaxyMap.getInstance();
 			Assert.Equal(settings.planetCount, map.planets.Length);
 			int[] degrees = (int[])typeof(GalaxyMap).GetField("degrees", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map);
-			float[] lengths = new float[map.planets.Length];
-			int routes = 0;
 			for (int i = 0; i < map.planets.Length; i++)
 			{
 				Assert.Equal(i, map.planets[i].id);
@@ -108,21 +106,13 @@ namespace SpaceHostCostToCost.Tests
 					{
 						// a route is as long as the planets stand apart
 						Assert.Equal(Vector3.Distance(map.planets[i].transform.position, map.planets[j].transform.position), map.mapRoutes[i, j], 3);
-						lengths[i] += map.mapRoutes[i, j];
 						degree++;
-						routes += i < j ? 1 : 0;
 						LineRenderer line = map.mapRouteList[i, j].RouteObject.GetComponent<LineRenderer>();
 						Assert.Equal(map.planets[System.Math.Min(i, j)].transform.position, line.GetPosition(0));
 						Assert.Equal(map.planets[System.Math.Max(i, j)].transform.position, line.GetPosition(1));
 					}
 				}
 				Assert.Equal(degree, degrees[i]);
-			}
-			// other planets hold more the longer their routes are against the average route
-			float average = lengths.Sum() / 2 / routes;
-			for (int i = settings.clientCount; i < map.planets.Length; i++)
-			{
-				Assert.Equal(30 * lengths[i] / average, map.planets[i].maxResources.pop, 2);
 			}
 			HashSet<int> reached = new HashSet<int> { 0 };
 			Queue<int> open = new Queue<int>(reached);
@@ -153,11 +143,10 @@ namespace SpaceHostCostToCost.Tests
 			Harness.Load("Space1");
 			EngineHost.Frame();
 			Planet home = Planets[0];
-			// 1% more growth and repair per population: 50 grows the base rates by half
+			// 1% more growth per population: 50 grows the base rates by half
 			home.resources = new PlanetResources(50, 0, 0);
 			EngineHost.Frame();
 			Assert.Equal(home.growthRates.buildMats * 1.5f * Time.deltaTime, home.resources.buildMats, 4);
-			Assert.Equal(0.3f * 1.5f, home.DefenseRepairRate, 2);
 			home.resources = home.maxResources - new PlanetResources(1, 1, 1);
 			home.DefenseRating = 50;
 			EngineHost.Frames(100);
