@@ -260,8 +260,8 @@ namespace SpaceHostCostToCost.Tests
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
-			GameObject planet = Map.planets[6].gameObject;
-			Renderer halo = Map.planets[6].halo.renderer;
+			GameObject planet = Map.planets[2].gameObject;
+			Renderer halo = Map.planets[2].halo.renderer;
 			Assert.Equal(0.05f, halo.material.color.r, 3);
 			ColorAnimatorUtil.DescendingSetNextColorMask(planet, Fog.SEMI_FOG);
 			ColorAnimatorUtil.DescendingColorAnimatorAdvance(planet, 1f, true);
