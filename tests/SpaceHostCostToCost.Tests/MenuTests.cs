@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SpaceHostCostToCost.Tests
 {
-	// The menu scenes (J1, J2, J16, J17), reached and played as the example does.
+	// The menu scenes, reached and played as the example does.
 	public class MenuTests
 	{
 		// The screen line that starts with head, e.g. "Button \"High\"".

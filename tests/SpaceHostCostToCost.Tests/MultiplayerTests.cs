@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SpaceHostCostToCost.Tests
 {
-	// Multiplayer on this machine (J18): example processes that host and join over loopback, port 25000.
+	// Multiplayer on this machine: example processes that host and join over loopback, port 25000.
 	public class MultiplayerTests
 	{
 		// An example process fed commands on its standard input. Each Send ends with "mark N", an unknown command the

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SpaceHostCostToCost.Tests
 {
-	// J3-J8, J12, J13: a single-player game in "Space1", played through EngineHost as the example does.
+	// A single-player game in "Space1", played through EngineHost as the example does.
 	public class SinglePlayerTests
 	{
 		static Planet[] Planets { get { return GalaxyMap.getInstance().planets; } }
@@ -85,7 +85,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J3_StartGameMakesAGalaxyWithHomesRoutesAndLabels()
+		public void StartGameMakesAGalaxyWithHomesRoutesAndLabels()
 		{
 			Harness.Load("Splash Screen");
 			EngineHost.Frames(2);
@@ -138,7 +138,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J4_OwnedPlanetsGrowToTheirMaxAndRepairNeutralOnesStay()
+		public void OwnedPlanetsGrowToTheirMaxAndRepairNeutralOnesStay()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frame();
@@ -161,7 +161,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J5_ClickingOwnPlanetThenTargetSendsAPaidFleetOrTheSlotFleets()
+		public void ClickingOwnPlanetThenTargetSendsAPaidFleetOrTheSlotFleets()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
@@ -189,7 +189,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J6_FleetsCaptureNeutralPlanetsAndFailOnHomes()
+		public void FleetsCaptureNeutralPlanetsAndFailOnHomes()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
@@ -217,7 +217,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J7_FWithTwoSlotKeysMergesTheStandingFleets()
+		public void FWithTwoSlotKeysMergesTheStandingFleets()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
@@ -240,7 +240,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J8_RightDragInEachDirectionBuildsThatBuildingWhenAffordable()
+		public void RightDragInEachDirectionBuildsThatBuildingWhenAffordable()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
@@ -272,7 +272,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J12_CameraPansWithinTheMapZoomsRotatesAndTogglesTheAngledView()
+		public void CameraPansWithinTheMapZoomsRotatesAndTogglesTheAngledView()
 		{
 			Harness.Load("Space1");
 			EngineHost.Frames(2);
@@ -307,7 +307,7 @@ namespace SpaceHostCostToCost.Tests
 		}
 
 		[Fact]
-		public void J13_AllPlanetsOfOneFactionEndTheGameAndANewGameIsFresh()
+		public void AllPlanetsOfOneFactionEndTheGameAndANewGameIsFresh()
 		{
 			Harness.Load("Splash Screen");
 			EngineHost.Frames(2);
