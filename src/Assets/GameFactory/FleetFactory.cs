@@ -62,7 +62,7 @@ namespace SpaceHostCostToCost {
 			GameObject fleetObserver = new GameObject("Fleet Observer");
 			fleetObserver.transform.position = pos;
 			fleetObserver.transform.parent = obj.transform;
-			fleetObserver.layer = 2;
+			fleetObserver.layer = LayerSettings.IGNORE_RAYCAST;
 			fleetObserver.AddComponent<SphereCollider>();
 			SphereCollider obsCollider = fleetObserver.GetComponent<SphereCollider>();
 			obsCollider.isTrigger = true;

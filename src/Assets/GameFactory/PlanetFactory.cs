@@ -65,7 +65,7 @@ namespace SpaceHostCostToCost {
 			planetObserver.transform.position  = planet.transform.position;
 			planetObserver.transform.parent = planet.transform;
 			planetObserver.AddComponent<BoxCollider>();	
-			planetObserver.layer = 2;
+			planetObserver.layer = LayerSettings.IGNORE_RAYCAST;
 			BoxCollider obsCollider = planetObserver.GetComponent<BoxCollider>();
 			obsCollider.isTrigger = true;
 			obsCollider.size = planet.transform.localScale * 10.0f;
@@ -137,7 +137,7 @@ namespace SpaceHostCostToCost {
 			planetObserver.transform.position  = planet.transform.position;
 			planetObserver.transform.parent = planet.transform;
 			planetObserver.AddComponent<BoxCollider>();
-			planetObserver.layer = 2;
+			planetObserver.layer = LayerSettings.IGNORE_RAYCAST;
 			BoxCollider obsCollider = planetObserver.GetComponent<BoxCollider>();
 			obsCollider.isTrigger = true;
 			obsCollider.size = planet.transform.localScale * 10.0f;

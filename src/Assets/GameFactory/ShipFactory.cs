@@ -9,7 +9,7 @@ namespace SpaceHostCostToCost {
 		public Ship buildFighter(){
 			//FIGHTERRRRRRRRRRRRRRRRRRRRRRRRRRRRRRRRR
 			GameObject obj = Object.Instantiate(Resources.Load("Models/Ships/Fighter/Fighter")) as GameObject;
-			LayerUtil.ChangeLayerOfHierarchy(9, obj);
+			LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, obj);
 			obj.AddComponent<BoxCollider>();
 			obj.GetComponent<BoxCollider>().isTrigger = true;
 			obj.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
@@ -29,7 +29,7 @@ namespace SpaceHostCostToCost {
 		public Ship buildTorpedo(){
 			//LACUNAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA
 			GameObject obj = Object.Instantiate(Resources.Load("Models/Ships/Lacuna/Lacuna")) as GameObject;
-			LayerUtil.ChangeLayerOfHierarchy(9, obj);
+			LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, obj);
 			obj.AddComponent<BoxCollider>();
 			obj.GetComponent<BoxCollider>().isTrigger = true;
 			obj.AddComponent<Rigidbody>();
@@ -46,7 +46,7 @@ namespace SpaceHostCostToCost {
 		public Ship buildDestroyer(){
 			//VASTOOOOOOOOOOOOOOOOOOOOOOOOOOOOOOOOOOOO
 			GameObject obj = Object.Instantiate(Resources.Load("Models/Ships/Vastus/Vastus")) as GameObject;
-			LayerUtil.ChangeLayerOfHierarchy(9, obj);
+			LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, obj);
 			obj.AddComponent<BoxCollider>();
 			obj.GetComponent<BoxCollider>().isTrigger = true;
 			obj.AddComponent<Rigidbody>();
@@ -62,7 +62,7 @@ namespace SpaceHostCostToCost {
 		public Ship buildBomber(){
 			//BOMBEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEEER
 			GameObject obj = Object.Instantiate(Resources.Load("Models/Ships/Bomber/Bomber")) as GameObject;
-			LayerUtil.ChangeLayerOfHierarchy(9, obj);
+			LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, obj);
 			obj.AddComponent<BoxCollider>();
 			obj.GetComponent<BoxCollider>().isTrigger = true;
 			obj.AddComponent<Rigidbody>();
@@ -81,7 +81,7 @@ namespace SpaceHostCostToCost {
 		public Ship buildScout(){
 			//SCOUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUUT
 			GameObject obj = Object.Instantiate(Resources.Load("Models/Ships/Scout/Scout")) as GameObject;
-			LayerUtil.ChangeLayerOfHierarchy(9, obj);
+			LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, obj);
 			obj.AddComponent<BoxCollider>();
 			obj.GetComponent<BoxCollider>().isTrigger = true;
 			obj.AddComponent<Rigidbody>();

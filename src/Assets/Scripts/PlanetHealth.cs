@@ -54,7 +54,7 @@ namespace SpaceHostCostToCost{
 			foreach(Planet planet in planets)
 			{
 				
-				if(planet.Faction.playerIndex == playerIndex || planet.gameObject.layer == 11)
+				if(planet.Faction.playerIndex == playerIndex || planet.gameObject.layer == LayerSettings.FULLY_VISIBLE_LAYER)
 				{
 					float scale = 1.0f / (planet.transform.position - this.transform.position).magnitude;
 					Vector2 temp = (Vector2) Camera.main.WorldToScreenPoint(planet.transform.position);

@@ -35,7 +35,7 @@ namespace SpaceHostCostToCost {
 			for (int i = 0;i<fleets.Count;i++) {
 				Fleet fleet = (Fleet)fleets[i];
 				if (fleet.faction.playerIndex.Equals(playerFaction.playerIndex)) {
-					LayerUtil.ChangeLayerOfHierarchy(11, fleet.gameObject, 2);
+					LayerUtil.ChangeLayerOfHierarchy(LayerSettings.FULLY_VISIBLE_LAYER, fleet.gameObject, LayerSettings.IGNORE_RAYCAST);
 				}
 			}
 		}
@@ -47,7 +47,7 @@ namespace SpaceHostCostToCost {
 		private void InitializePlanetFOW () {
 			Planet ownedPlanet = map.planets[playerFaction.playerIndex];
 			ownedPlanet.GetComponentInChildren<BoxCollider>().enabled = true;
-			LayerUtil.ChangeLayerOfHierarchy(11, ownedPlanet.gameObject, 2);
+			LayerUtil.ChangeLayerOfHierarchy(LayerSettings.FULLY_VISIBLE_LAYER, ownedPlanet.gameObject, LayerSettings.IGNORE_RAYCAST);
             planetStates[playerFaction.playerIndex] = PlanetState.OWNED;
 
 			for (int i=0; i<map.planets.Length; i++) {
@@ -67,11 +67,11 @@ namespace SpaceHostCostToCost {
 
 				//If it is adjacent to player's planet, will be override to LAYER_2, else it will be LAYER_1, includes player's other planets.
 				if (this.map.mapRoutes[playerFaction.playerIndex,i]>0) {
-					LayerUtil.ChangeLayerOfHierarchy(10, map.planets[i].gameObject, 2);
+					LayerUtil.ChangeLayerOfHierarchy(LayerSettings.SEMI_VISIBLE_LAYER, map.planets[i].gameObject, LayerSettings.IGNORE_RAYCAST);
                     planetStates[i] = PlanetState.DISCOVERED;
 					ColorAnimatorUtil.DescendingSetNextColorMask(map.planets[i].gameObject, Fog.SEMI_FOG);
 				} else {
-					LayerUtil.ChangeLayerOfHierarchy(9, map.planets[i].gameObject, 2);
+					LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, map.planets[i].gameObject, LayerSettings.IGNORE_RAYCAST);
 					planetStates[map.planets[i].id] = PlanetState.UNDISCOVERED;
 					ColorAnimatorUtil.DescendingSetNextColorMask(map.planets[i].gameObject, Fog.FULL_FOG);
 				}
@@ -83,7 +83,7 @@ namespace SpaceHostCostToCost {
 						continue;
 					}
 					if (this.map.mapRoutes[i,j]>0) {
-						LayerUtil.ChangeLayerOfHierarchy(9, map.mapRouteList[i,j].RouteObject, 2);
+						LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, map.mapRouteList[i,j].RouteObject, LayerSettings.IGNORE_RAYCAST);
 					}
 				}
 			}
@@ -146,8 +146,8 @@ namespace SpaceHostCostToCost {
         }
 
         private void ObserveGameObject(GameObject observed) {
-            if (observed.layer != 11) {
-                LayerUtil.ChangeLayerOfHierarchy(11, observed, 2);
+            if (observed.layer != LayerSettings.FULLY_VISIBLE_LAYER) {
+                LayerUtil.ChangeLayerOfHierarchy(LayerSettings.FULLY_VISIBLE_LAYER, observed, LayerSettings.IGNORE_RAYCAST);
                 ColorAnimatorUtil.DescendingSetNextColorMask(observed, Fog.NO_FOG);
                 ColorAnimatorUtil.DescendingColorAnimatorAdvance(observed, 2f, true);
             }
@@ -155,23 +155,23 @@ namespace SpaceHostCostToCost {
 
         private void UnobserveGameObject(GameObject unobserved) {
 			if (unobserved.GetComponent<Planet>()==null) {
-				LayerUtil.ChangeLayerOfHierarchy(9, unobserved, 2);
+				LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, unobserved, LayerSettings.IGNORE_RAYCAST);
 				ColorAnimatorUtil.DescendingSetNextColorMask(unobserved, Fog.FULL_FOG);
 			} else {
 				Planet p = unobserved.GetComponent<Planet>();
 				switch (planetStates[p.id]) {
 					case PlanetState.OWNED:
-						LayerUtil.ChangeLayerOfHierarchy(11, unobserved, 2);
+						LayerUtil.ChangeLayerOfHierarchy(LayerSettings.FULLY_VISIBLE_LAYER, unobserved, LayerSettings.IGNORE_RAYCAST);
 						ColorAnimatorUtil.DescendingSetNextColorMask(unobserved, Fog.NO_FOG);
 						break;
 				
 					case PlanetState.DISCOVERED:
-						LayerUtil.ChangeLayerOfHierarchy(10, unobserved, 2);
+						LayerUtil.ChangeLayerOfHierarchy(LayerSettings.SEMI_VISIBLE_LAYER, unobserved, LayerSettings.IGNORE_RAYCAST);
 						ColorAnimatorUtil.DescendingSetNextColorMask(unobserved, Fog.SEMI_FOG);
 						break;
 				
 					case PlanetState.UNDISCOVERED:
-						LayerUtil.ChangeLayerOfHierarchy(9, unobserved, 2);
+						LayerUtil.ChangeLayerOfHierarchy(LayerSettings.INVISIBLE_LAYER, unobserved, LayerSettings.IGNORE_RAYCAST);
 						ColorAnimatorUtil.DescendingSetNextColorMask(unobserved, Fog.FULL_FOG);
 						break;
 				}
@@ -197,17 +197,17 @@ namespace SpaceHostCostToCost {
 				return;
 			}
 			
-			LayerUtil.ChangeLayerOfHierarchy(parentPlanet.gameObject.layer, buildingObj, 2);
+			LayerUtil.ChangeLayerOfHierarchy(parentPlanet.gameObject.layer, buildingObj, LayerSettings.IGNORE_RAYCAST);
 			switch (parentPlanet.gameObject.layer) {
-				case 11:
+				case LayerSettings.FULLY_VISIBLE_LAYER:
                     ColorAnimatorUtil.DescendingSetNextColorMask(buildingObj, Fog.NO_FOG);
 					break;
 				
-				case 10:
+				case LayerSettings.SEMI_VISIBLE_LAYER:
 					ColorAnimatorUtil.DescendingSetNextColorMask(buildingObj, Fog.SEMI_FOG);
 					break;
 				
-				case 9:
+				case LayerSettings.INVISIBLE_LAYER:
 					ColorAnimatorUtil.DescendingSetNextColorMask(buildingObj, Fog.FULL_FOG);
 					break;
 			}
@@ -234,7 +234,7 @@ namespace SpaceHostCostToCost {
 
             switch (planetStates[planet.id]) {
                 case PlanetState.OWNED:
-                    LayerUtil.ChangeLayerOfHierarchy(10, planet.gameObject, 2);
+                    LayerUtil.ChangeLayerOfHierarchy(LayerSettings.SEMI_VISIBLE_LAYER, planet.gameObject, LayerSettings.IGNORE_RAYCAST);
                     planetStates[planet.id] = PlanetState.DISCOVERED;
 					planet.GetComponentInChildren<BoxCollider>().enabled = false;
 					ColorAnimatorUtil.DescendingSetNextColorMask(planet.gameObject, Fog.SEMI_FOG);
@@ -243,16 +243,16 @@ namespace SpaceHostCostToCost {
                 case PlanetState.UNDISCOVERED:
                 case PlanetState.DISCOVERED:
                     if (newOwnerFaction.playerIndex.Equals(playerFaction.playerIndex)) {
-                        LayerUtil.ChangeLayerOfHierarchy(11, planet.gameObject, 2);
+                        LayerUtil.ChangeLayerOfHierarchy(LayerSettings.FULLY_VISIBLE_LAYER, planet.gameObject, LayerSettings.IGNORE_RAYCAST);
                         planetStates[planet.id] = PlanetState.OWNED;
 						planet.GetComponentInChildren<BoxCollider>().enabled = true;
 						ColorAnimatorUtil.DescendingSetNextColorMask(planet.gameObject, Fog.NO_FOG);
 						for (int i = 0; i < map.planets.Length; i++) {
 							if (this.map.mapRoutes[planet.id,i] > 0) {//there is a route
 								int layer = map.planets[i].gameObject.layer;
-								if (layer.Equals(9)) {
+								if (layer.Equals(LayerSettings.INVISIBLE_LAYER)) {
 									if (!objectObservationStates.ContainsKey(map.planets[i].gameObject.GetInstanceID())) {
-										LayerUtil.ChangeLayerOfHierarchy(10, map.planets[i].gameObject, 2);
+										LayerUtil.ChangeLayerOfHierarchy(LayerSettings.SEMI_VISIBLE_LAYER, map.planets[i].gameObject, LayerSettings.IGNORE_RAYCAST);
 										ColorAnimatorUtil.DescendingSetNextColorMask(map.planets[i].gameObject, Fog.SEMI_FOG);
 									} else {
 										ColorAnimatorUtil.DescendingSetNextColorMask(map.planets[i].gameObject, Fog.NO_FOG);
@@ -262,8 +262,8 @@ namespace SpaceHostCostToCost {
 									ColorAnimatorUtil.DescendingColorAnimatorAdvance(map.planets[i].gameObject, 2f, true);
 								}
 								
-								if (map.mapRouteList[planet.id,i].RouteObject.layer.Equals(9)) {
-									LayerUtil.ChangeLayerOfHierarchy(10, map.mapRouteList[planet.id,i].RouteObject);
+								if (map.mapRouteList[planet.id,i].RouteObject.layer.Equals(LayerSettings.INVISIBLE_LAYER)) {
+									LayerUtil.ChangeLayerOfHierarchy(LayerSettings.SEMI_VISIBLE_LAYER, map.mapRouteList[planet.id,i].RouteObject);
 									map.mapRouteList[planet.id,i].ColorLerpBothEnds(Fog.FULL_FOG, Fog.NO_FOG, 2f);
 								}
 							}
