@@ -34,12 +34,12 @@ namespace SpaceHostCostToCost
 				clients[c] = new PlayerClientLocal();
 				((Faction)factions[c]).playerIndex = c;
 				clients[c].faction = (Faction)factions[c];
-				clients[c].faction.type = (FactionType)(MapSettings.GetInstance().factionTypes[c]);
+				clients[c].faction.type = MapSettings.GetInstance().factionTypes[c];
 				clients[c].PlayerPlanetSelect += this.HandlePlayerOnePlanetSelect;
 				clients[c].PlayerPlanetDeselect += this.HandlePlayerOnePlanetDeselect;
 				clients[c].PlayerBuildingSelect += this.HandlePlayerBuildingSelect;
 				clients[c].PlayerFleetMerge += this.HandlePlayerFleetMerge;
-				FleetFactory.getInstance().buildFlagShipFleet((Planet)map.planets[c], clients[c].faction);
+				FleetFactory.getInstance().buildFlagShipFleet(map.planets[c], clients[c].faction);
 	
 			}
 			playerClient = clients[0];

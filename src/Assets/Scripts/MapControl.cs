@@ -58,8 +58,8 @@ namespace SpaceHostCostToCost{
 				GUI.skin = myskin;
 				for(int i = 0; i<numplayers;i++)//for each player, generates the control bar
 				{
-					GUI.DrawTexture(new Rect(xpos,0,(int)(Screen.width/2*((float)playercontrol[i]/(float)themap.Length)),Screen.height/12),playerlist[i]);
-					xpos+=(int)(Screen.width/2*((float)playercontrol[i]/(float)themap.Length));
+					GUI.DrawTexture(new Rect(xpos,0,(int)(Screen.width/2*((float)playercontrol[i]/themap.Length)),Screen.height/12),playerlist[i]);
+					xpos+=(int)(Screen.width/2*((float)playercontrol[i]/themap.Length));
 				}
 				GUI.DrawTexture(new Rect(xpos,0,(Screen.width/2)-(xpos-Screen.width/4),Screen.height/12),playerlist[8]);//number 8 in the list is blank
 				GUI.DrawTexture(new Rect(Screen.width/4-(Screen.width/32),0,Screen.width/2+(Screen.width/16),Screen.height/10),border);

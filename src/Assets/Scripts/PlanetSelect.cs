@@ -87,7 +87,6 @@ namespace SpaceHostCostToCost{
 				if(planet.Faction.playerIndex == playerClient.faction.playerIndex) {
 					
 					float scale = 15.0f / (planet.transform.position - this.transform.position).magnitude;
-					float scale2 = planet.transform.localScale.x;
 					
 					Vector2 temp = (Vector2) Camera.main.WorldToScreenPoint(planet.transform.position);
 

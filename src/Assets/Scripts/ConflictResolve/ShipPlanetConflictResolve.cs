@@ -81,7 +81,7 @@ namespace SpaceHostCostToCost{
 				gameController.networkView.RPC ("setPlanetDefense", RPCMode.Others, planet.id, planet.DefenseRating);
 			}
 			if (ship.classIndex == 5) {
-				((FlagShip)ship).health -= ((float)planet.DefenseRating * 0.25f);
+				((FlagShip)ship).health -= (planet.DefenseRating * 0.25f);
 			}
 			return false;
 		}

@@ -62,7 +62,7 @@ namespace SpaceHostCostToCost
 
             for (int i = 0; i < mapSettings.planetCount; i++) {
                 //based on number of routes
-                planets [i].maxResources *= (float)degrees [i];
+                planets [i].maxResources *= degrees [i];
 
                 if (i >= mapSettings.clientCount) {
                     //based on route length
@@ -136,7 +136,7 @@ namespace SpaceHostCostToCost
             //origin at the center
             Vector3 origin = Vector3.zero;
 
-            float degreeChange = 360.0f / (float)clientCount;
+            float degreeChange = 360.0f / clientCount;
             for (int i = 0; i < clientCount; i++) {
                 //to set a position without using the position of this planet in hierarchy
                 //get initial position then rotate around the center in separate steps
