@@ -4,7 +4,7 @@ namespace SpaceHostCostToCost {
 	public class MousePoint {
 		Planet selected = null;
 		bool leftMouseButtonDown, oldLeftMouseButtonDown;
-		bool leftMouseButtonDown2, oldLeftMouseButtonDown2;
+		bool rightMouseButtonDown, oldRightMouseButtonDown;
 		RaycastHit hit;
 		float castLength = 500f;
 	
@@ -22,10 +22,10 @@ namespace SpaceHostCostToCost {
 		
 		public Planet getRightSelectedPlanet() {
 			Planet selected = null;
-			oldLeftMouseButtonDown2 = leftMouseButtonDown2;
-			leftMouseButtonDown2 = Input.GetMouseButton(1);
+			oldRightMouseButtonDown = rightMouseButtonDown;
+			rightMouseButtonDown = Input.GetMouseButton(1);
 			
-			if (leftMouseButtonDown2 && selected == null) {
+			if (rightMouseButtonDown && selected == null) {
 				if (rayCastForPlanet()) {
 					selected = hit.collider.gameObject.GetComponent<Planet>();
 					return selected;
