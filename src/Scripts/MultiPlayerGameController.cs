@@ -127,7 +127,7 @@ namespace SpaceHostCostToCost
 			{
 				remoteEventController = new RemoteEventController(this, networkManager.playerID);
 			}
-			Camera.main.GetComponent<MapControl>().intitialize();
+			Camera.main.GetComponent<MapControl>().initialize();
 		}
 		
 		[RPC]
@@ -167,7 +167,7 @@ namespace SpaceHostCostToCost
 				
 			}
 			if(Network.isClient)
-				Camera.main.GetComponent<MapControl>().intitialize();
+				Camera.main.GetComponent<MapControl>().initialize();
 				
 		}
 		

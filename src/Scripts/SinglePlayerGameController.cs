@@ -56,7 +56,7 @@ namespace SpaceHostCostToCost
 			}
 			
 			Camera.main.gameObject.AddComponent<GameEffects>();
-			Camera.main.GetComponent<MapControl>().intitialize();
+			Camera.main.GetComponent<MapControl>().initialize();
 			gameObject.AddComponent<FogOfWar>();
 		}
 		

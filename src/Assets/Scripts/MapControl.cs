@@ -26,7 +26,7 @@ namespace SpaceHostCostToCost{
 			}
 		}
 		
-		public void intitialize (){
+		public void initialize (){
 			
 			GameController gameController;
 			
