@@ -34,7 +34,7 @@ namespace SpaceHostCostToCost{
 			numplayers = settings.clientCount;
 			
 			Debug.Log("client count :"+numplayers);
-			for(int i = 0;i<8;i++){playercontrol[i]=1;}//this is to display the neutral factions
+			for(int i = 0;i<playercontrol.Length;i++){playercontrol[i]=1;}//this is to display the neutral factions
 			if(Network.isServer || Network.isClient)
 			{
 				gameController = (GameObject.Find("GameController")).GetComponent<GameController>();

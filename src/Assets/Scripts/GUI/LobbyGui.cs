@@ -361,7 +361,7 @@ namespace SpaceHostCostToCost
 			//While one race is being changed, you cannot change any other things
 			if (playerRaceToChange == -1){
 				//looping though all 8 players to see if they are turned on or not
-				for (int i = 0; i < 8; i++){
+				for (int i = 0; i < maxPlayerNum; i++){
 					if (playerList[i].playerOn){
 						//if states changed update the information to be shown
 						if (playerList[i].infoChange){
@@ -374,7 +374,7 @@ namespace SpaceHostCostToCost
 							//if that arrow is clicked, the dropdown is showen and that race can be changed until a new one is selected
 							showRaceOptions = true;
 							playerRaceToChange = i;
-							i = 8;
+							i = maxPlayerNum;
 						}	
 					}else if (playerList[i].infoChange){
 						playerList[i].playerTitle.guiText.text = string.Empty;
